@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
 using FreeQuizMaker.CustomControls;
 using FreeQuizMaker.Objects;
@@ -15,6 +17,7 @@ namespace FreeQuizMaker
     public class MainForm : Form
     {
         Quiz objQuiz;
+        string strQuizFile = "";
         QuizQuestion objQuestion;
         bool blnLoading = false;
         List<CustomCheckBox> arrBubbles = new List<CustomCheckBox>();
@@ -48,12 +51,26 @@ namespace FreeQuizMaker
             Globals.frmMain = this;
             InitializeComponent();
             ShowQuiz(new Quiz());
+            if (Globals.QuizFile != "")
+                TryOpenQuiz(Globals.QuizFile);
         }
 
         private void InitializeComponent()
         {
             Text = "Quiz Maker";
-            Size = new Size(900, 680);
+            Size = new Size(900, 700);
+
+            MenuStrip mnuMain = new MenuStrip();
+            ToolStripMenuItem mnuFile = new ToolStripMenuItem("&File");
+            mnuFile.DropDownItems.Add("&New", null, mnuNew_Click);
+            mnuFile.DropDownItems.Add("&Open...", null, mnuOpen_Click);
+            mnuFile.DropDownItems.Add("&Save", null, mnuSave_Click);
+            mnuFile.DropDownItems.Add("Save &As...", null, mnuSaveAs_Click);
+            mnuFile.DropDownItems.Add("&Publish HTML...", null, mnuPublish_Click);
+            mnuFile.DropDownItems.Add("E&xit", null, mnuExit_Click);
+            mnuMain.Items.Add(mnuFile);
+            MainMenuStrip = mnuMain;
+            Controls.Add(mnuMain);
 
             AddRow(this, "Quiz name:", 28, Named(txtQuizName, "txtQuizName", ""));
 
@@ -153,6 +170,87 @@ namespace FreeQuizMaker
             objQuiz = NewQuiz;
             txtQuizName.Text = objQuiz.QuizName;
             ShowQuestions(objQuiz.Questions.Count > 0 ? 0 : -1);
+        }
+
+        /// <summary>
+        /// Throws InvalidOperationException when the file is not a quiz; the quiz on screen stays.
+        /// </summary>
+        public void OpenQuiz(string strPath)
+        {
+            Quiz objOpened = (Quiz)SerializationHelper.DeserializeObject(File.ReadAllText(strPath), typeof(Quiz));
+            strQuizFile = strPath;
+            ShowQuiz(objOpened);
+        }
+
+        private void TryOpenQuiz(string strPath)
+        {
+            try
+            {
+                OpenQuiz(strPath);
+            }
+            catch (InvalidOperationException ex)
+            {
+                MessageBox.Show(this, strPath + " is not a quiz file.\n" + ex.Message, Text);
+            }
+        }
+
+        /// <summary>
+        /// Written as UTF-16, which the XML declaration of SerializeObject names.
+        /// </summary>
+        public void SaveQuiz(string strPath)
+        {
+            File.WriteAllText(strPath, SerializationHelper.SerializeObject(objQuiz), Encoding.Unicode);
+            strQuizFile = strPath;
+        }
+
+        public void PublishQuiz(string strPath)
+        {
+            File.WriteAllText(strPath, PublishQuizHelper.GetHTML(objQuiz));
+        }
+
+        private void mnuNew_Click(object sender, EventArgs e)
+        {
+            strQuizFile = "";
+            ShowQuiz(new Quiz());
+        }
+
+        private void mnuOpen_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dlgOpen = new OpenFileDialog();
+            dlgOpen.Filter = "Quiz files|*.quiz|All files|*.*";
+            if (dlgOpen.ShowDialog() == DialogResult.OK)
+                TryOpenQuiz(dlgOpen.FileName);
+        }
+
+        private void mnuSave_Click(object sender, EventArgs e)
+        {
+            if (strQuizFile == "")
+                mnuSaveAs_Click(sender, e);
+            else
+                SaveQuiz(strQuizFile);
+        }
+
+        private void mnuSaveAs_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dlgSave = new SaveFileDialog();
+            dlgSave.Filter = "Quiz files|*.quiz";
+            dlgSave.DefaultExt = "quiz";
+            if (dlgSave.ShowDialog() == DialogResult.OK)
+                SaveQuiz(dlgSave.FileName);
+        }
+
+        private void mnuPublish_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dlgSave = new SaveFileDialog();
+            dlgSave.Filter = "HTML pages|*.html";
+            dlgSave.DefaultExt = "html";
+            if (dlgSave.ShowDialog() == DialogResult.OK)
+                PublishQuiz(dlgSave.FileName);
+        }
+
+        private void mnuExit_Click(object sender, EventArgs e)
+        {
+            Close();
         }
 
         private void ShowQuestions(int intSelected)

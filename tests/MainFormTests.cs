@@ -1,5 +1,9 @@
 using System;
+using System.Drawing;
+using System.Linq;
+using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FreeQuizMaker;
 using FreeQuizMaker.CustomControls;
@@ -97,6 +101,81 @@ namespace QuizMaker.Tests
             Assert.Equal(new[] { 1, 2 }, objQuestion.CorrectAnswers);
             Assert.True(Find<CustomCheckBox>(frmMain, "chkAnswer1").Selected);
             Assert.Equal("C", Find<TextBox>(frmMain, "txtAnswer1").Text);
+        }
+    
+        static string TempFile(string strExtension)
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + strExtension);
+        }
+
+        [Fact]
+        public void SavedQuizOpensAsSaved()
+        {
+            MainForm frmMain = NewQuestion("Checkbox", 2);
+            Find<TextBox>(frmMain, "txtQuestion").Text = "Even numbers?";
+            Find<TextBox>(frmMain, "txtAnswer1").Text = "2";
+            Find<TextBox>(frmMain, "txtAnswerText").Text = "two";
+            Find<CheckBox>(frmMain, "chkFlagged").Checked = true;
+            Find<CheckBox>(frmMain, "chkUseHintImage").Checked = false;
+            ClickBubble(frmMain, 1);
+            string strPicture = TempFile(".png");
+            new Bitmap(8, 8).Save(strPicture, System.Drawing.Imaging.ImageFormat.Png);
+            frmMain.CurrentQuiz.Questions[0].SetHintImage(Image.FromFile(strPicture));
+            frmMain.CurrentQuiz.Questions[0].SetImage(Image.FromFile(strPicture));
+            string strQuiz = TempFile(".quiz");
+            frmMain.SaveQuiz(strQuiz);
+
+            MainForm frmOpened = new MainForm();
+            frmOpened.Show();
+            frmOpened.OpenQuiz(strQuiz);
+            Assert.Equal(SerializationHelper.SerializeObject(frmMain.CurrentQuiz), SerializationHelper.SerializeObject(frmOpened.CurrentQuiz));
+            Assert.Equal(frmMain.CurrentQuiz.Questions[0].ID, frmOpened.CurrentQuiz.Questions[0].ID);
+            Assert.True(Find<CustomCheckBox>(frmOpened, "chkAnswer1").Selected);
+            Assert.NotNull(Find<PictureBox>(frmOpened, "picImage").Image);
+
+            Globals.QuizFile = strQuiz;
+            try
+            {
+                frmOpened = new MainForm();
+                frmOpened.Show();
+            }
+            finally
+            {
+                Globals.QuizFile = "";
+            }
+            Assert.Equal("Even numbers?", frmOpened.CurrentQuiz.Questions[0].QuestionText);
+            Assert.Equal("Question 1 of 1", Find<CustomGroupBox>(frmOpened, "grpQuestion").Title);
+        }
+
+        [Fact]
+        public void FileThatIsNotAQuizKeepsTheQuizOnScreen()
+        {
+            MainForm frmMain = NewQuestion("Radio", 1);
+            Quiz objQuiz = frmMain.CurrentQuiz;
+            string strFile = TempFile(".quiz");
+            File.WriteAllText(strFile, "not a quiz");
+            Assert.Throws<InvalidOperationException>(() => frmMain.OpenQuiz(strFile));
+            Assert.Same(objQuiz, frmMain.CurrentQuiz);
+            Assert.Equal("Question 1 of 1", Find<CustomGroupBox>(frmMain, "grpQuestion").Title);
+        }
+
+        [Fact]
+        public void PublishedPageMarksTheCorrectAnswers()
+        {
+            MainForm frmMain = NewQuestion("Radio", 3);
+            ClickBubble(frmMain, 1);
+            Find<Button>(frmMain, "btnAddQuestion").PerformClick();
+            Find<ComboBox>(frmMain, "cboType").SelectedItem = "Checkbox";
+            Find<Button>(frmMain, "btnAddAnswer").PerformClick();
+            Find<Button>(frmMain, "btnAddAnswer").PerformClick();
+            Find<Button>(frmMain, "btnAddAnswer").PerformClick();
+            ClickBubble(frmMain, 0);
+            ClickBubble(frmMain, 2);
+            string strPage = TempFile(".html");
+            frmMain.PublishQuiz(strPage);
+
+            MatchCollection arrMarked = Regex.Matches(File.ReadAllText(strPage), "correct=1 id=\"(Q\\d+A\\d+)\"");
+            Assert.Equal(new[] { "Q0A1", "Q1A0", "Q1A2" }, arrMarked.Cast<Match>().Select(m => m.Groups[1].Value));
         }
     }
 }
