@@ -232,20 +232,27 @@ namespace FreeQuizMaker
 
         private void mnuSaveAs_Click(object sender, EventArgs e)
         {
-            SaveFileDialog dlgSave = new SaveFileDialog();
-            dlgSave.Filter = "Quiz files|*.quiz";
-            dlgSave.DefaultExt = "quiz";
-            if (dlgSave.ShowDialog() == DialogResult.OK)
-                SaveQuiz(dlgSave.FileName);
+            string strPath = AskSavePath("Quiz files|*.quiz", "quiz");
+            if (strPath != "")
+                SaveQuiz(strPath);
         }
 
         private void mnuPublish_Click(object sender, EventArgs e)
         {
+            string strPath = AskSavePath("HTML pages|*.html", "html");
+            if (strPath != "")
+                PublishQuiz(strPath);
+        }
+
+        /// <summary>
+        /// "" when the dialog is cancelled.
+        /// </summary>
+        private static string AskSavePath(string strFilter, string strExtension)
+        {
             SaveFileDialog dlgSave = new SaveFileDialog();
-            dlgSave.Filter = "HTML pages|*.html";
-            dlgSave.DefaultExt = "html";
-            if (dlgSave.ShowDialog() == DialogResult.OK)
-                PublishQuiz(dlgSave.FileName);
+            dlgSave.Filter = strFilter;
+            dlgSave.DefaultExt = strExtension;
+            return dlgSave.ShowDialog() == DialogResult.OK ? dlgSave.FileName : "";
         }
 
         private void mnuExit_Click(object sender, EventArgs e)
