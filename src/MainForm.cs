@@ -69,6 +69,10 @@ namespace FreeQuizMaker
             mnuFile.DropDownItems.Add("&Publish HTML...", null, mnuPublish_Click);
             mnuFile.DropDownItems.Add("E&xit", null, mnuExit_Click);
             mnuMain.Items.Add(mnuFile);
+            ToolStripMenuItem mnuTools = new ToolStripMenuItem("&Tools");
+            mnuTools.DropDownItems.Add("&Associate .quiz files", null, mnuAssociate_Click);
+            mnuTools.DropDownItems.Add("&Remove association", null, mnuRemoveAssociation_Click);
+            mnuMain.Items.Add(mnuTools);
             MainMenuStrip = mnuMain;
             Controls.Add(mnuMain);
 
@@ -258,6 +262,46 @@ namespace FreeQuizMaker
         private void mnuExit_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        public void AssociateQuizFiles()
+        {
+            Globals.SetAssociation(".quiz", "QuizMaker.Quiz", Application.ExecutablePath, "Quiz file");
+        }
+
+        /// <summary>
+        /// Throws ArgumentException when .quiz files have no association.
+        /// </summary>
+        public void RemoveQuizFileAssociation()
+        {
+            Globals.RemoveAssociation(".quiz", "QuizMaker.Quiz", Application.ExecutablePath, "Quiz file");
+        }
+
+        private void mnuAssociate_Click(object sender, EventArgs e)
+        {
+            ChangeAssociation(AssociateQuizFiles, ".quiz files now open with " + Application.ExecutablePath);
+        }
+
+        private void mnuRemoveAssociation_Click(object sender, EventArgs e)
+        {
+            ChangeAssociation(RemoveQuizFileAssociation, ".quiz files are no longer associated.");
+        }
+
+        /// <summary>
+        /// Says whether the change worked: without the rights to write the registry it fails with
+        /// UnauthorizedAccessException, and with nothing to remove with ArgumentException.
+        /// </summary>
+        private void ChangeAssociation(Action actChange, string strDone)
+        {
+            try
+            {
+                actChange();
+                MessageBox.Show(this, strDone, Text);
+            }
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is ArgumentException)
+            {
+                MessageBox.Show(this, ex.Message, Text);
+            }
         }
 
         private void ShowQuestions(int intSelected)

@@ -9,6 +9,7 @@ using FreeQuizMaker;
 using FreeQuizMaker.CustomControls;
 using FreeQuizMaker.Objects;
 using FreeQuizMaker.Utilities;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -176,6 +177,27 @@ namespace QuizMaker.Tests
 
             MatchCollection arrMarked = Regex.Matches(File.ReadAllText(strPage), "correct=1 id=\"(Q\\d+A\\d+)\"");
             Assert.Equal(new[] { "Q0A1", "Q1A0", "Q1A2" }, arrMarked.Cast<Match>().Select(m => m.Groups[1].Value));
+        }
+    
+        [Fact]
+        public void ToolsMenuAssociatesQuizFilesAndRemovesTheAssociation()
+        {
+            MainForm frmMain = new MainForm();
+            try
+            {
+                frmMain.AssociateQuizFiles();
+                string strKeyName = (string)Registry.ClassesRoot.OpenSubKey(".quiz").GetValue("");
+                Assert.Equal("\"" + Application.ExecutablePath + "\" \"%1\"", Registry.ClassesRoot.OpenSubKey(strKeyName + "\\Shell\\open\\command").GetValue(""));
+
+                frmMain.RemoveQuizFileAssociation();
+                Assert.Null(Registry.ClassesRoot.OpenSubKey(".quiz"));
+                Assert.Throws<ArgumentException>(() => frmMain.RemoveQuizFileAssociation());
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(".quiz", false);
+                Registry.ClassesRoot.DeleteSubKeyTree("QuizMaker.Quiz", false);
+            }
         }
     }
 }
