@@ -189,8 +189,11 @@ namespace QuizMaker.Tests
                 string strKeyName = (string)Registry.ClassesRoot.OpenSubKey(".quiz").GetValue("");
                 Assert.Equal("\"" + Application.ExecutablePath + "\" \"%1\"", Registry.ClassesRoot.OpenSubKey(strKeyName + "\\Shell\\open\\command").GetValue(""));
 
+                // The system adds keys of its own, such as open-with lists, under the extension.
+                Registry.ClassesRoot.CreateSubKey(".quiz\\OpenWithList").Close();
                 frmMain.RemoveQuizFileAssociation();
                 Assert.Null(Registry.ClassesRoot.OpenSubKey(".quiz"));
+                Assert.Null(Registry.ClassesRoot.OpenSubKey(strKeyName));
                 Assert.Throws<ArgumentException>(() => frmMain.RemoveQuizFileAssociation());
             }
             finally

@@ -145,6 +145,7 @@ namespace FreeQuizMaker.CustomControls
                     Color.LightGray, Color.White, 45);
             e.Graphics.FillEllipse(drBrush, rectangle);
             e.Graphics.DrawEllipse(Pens.Black, rectangle);
+            drBrush.Dispose();
 
             rectangle = new Rectangle(circleRectangle2.X, circleRectangle2.Height / 2 - circleRectangle2.Width / 2,
                 circleRectangle2.Width - 1, circleRectangle2.Width - 1);
@@ -156,6 +157,8 @@ namespace FreeQuizMaker.CustomControls
             stf.Alignment = StringAlignment.Center;
             Font font = new Font("Arial", circleRectangle2.Height, FontStyle.Bold, GraphicsUnit.Pixel);
             e.Graphics.DrawString(character, font, Brushes.Black, circleRectangle2, stf);
+            stf.Dispose();
+            font.Dispose();
             // The highlight ring covers the whole control. It is a circle of the control's width
             // when the control is taller than wide, and otherwise an ellipse filling the bounds.
             if (blnCircle)

@@ -48,13 +48,17 @@ namespace FreeQuizMaker.CustomControls
             e.Graphics.SetClip(path);
             e.Graphics.FillPath(Brushes.LightSteelBlue, path);
             // A 100-alpha white wash over the light steel blue lightens the body.
-            e.Graphics.FillPath(new SolidBrush(Color.FromArgb (100, 255, 255, 255)), path);
+            using (SolidBrush brsWash = new SolidBrush(Color.FromArgb (100, 255, 255, 255)))
+                e.Graphics.FillPath(brsWash, path);
             e.Graphics.FillRectangle (gbroundRect, rct_header);
             e.Graphics.DrawString (str_Text, txt_font, Brushes.White, new Point (4, 2));
             // The clip is reset before the border is drawn so the outline is not cut off at the
             // edges.
             e.Graphics.ResetClip();
             e.Graphics.DrawPath(Pens.SteelBlue, path);
+            path.Dispose();
+            txt_font.Dispose();
+            gbroundRect.Dispose();
         }
     }
 }

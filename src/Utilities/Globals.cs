@@ -56,7 +56,8 @@ namespace FreeQuizMaker.Utilities
         {
 
             // This overload throws ArgumentException if the extension key does not exist.
-            Registry.ClassesRoot.DeleteSubKey(Extension);
+            Registry.ClassesRoot.DeleteSubKeyTree(Extension);
+            Registry.ClassesRoot.DeleteSubKeyTree(KeyName, false);
             
             // Delete the key instead of trying to change it
             RegistryKey CurrentUser = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\FileExts\\" + Extension, true);

@@ -119,7 +119,7 @@ namespace FreeQuizMaker.Utilities
 
 
             strHTML.AppendLine("<div id=\"divSummary\" style=\"width:75%;height:75%;align:center;background-color:lightyellow;display:none\">");
-            strHTML.AppendLine("<div ><span><strong>Quiz Summary:<strong></span></div>");
+            strHTML.AppendLine("<div ><span><strong>Quiz Summary:</strong></span></div>");
             strHTML.AppendLine("<div style=\"text-align:left;width:100%;padding:20px;\">");
             strHTML.AppendLine("<span id=\"lblCorrect\">Correct Answers: </span><br />");
             strHTML.AppendLine("<span id=\"lblIncorrect\">Incorrect Answers: </span><br />");
