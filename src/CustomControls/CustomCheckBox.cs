@@ -116,8 +116,6 @@ namespace FreeQuizMaker.CustomControls
             Rectangle circleRectangle2 = new Rectangle(this.Width * 2 / 5, 0, this.Width * 3 / 5 - 5, this.Height);
             Rectangle rectangle;
 
-            bool blnDrawing = true;
-
             // The circle's side is the shorter side of its area. At 50x30 it is a 14x14 circle at
             // y 8, centred vertically.
             if (circleRectangle1.Height > circleRectangle1.Width)
@@ -136,8 +134,7 @@ namespace FreeQuizMaker.CustomControls
             }
             LinearGradientBrush drBrush;
 
-            blnDrawing = blnSelected;
-            if (blnDrawing)
+            if (blnSelected)
                 drBrush = new LinearGradientBrush(rectangle,
                     Color.White, Color.Green, 45);
             else

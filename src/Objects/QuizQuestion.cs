@@ -132,8 +132,7 @@ namespace FreeQuizMaker.Objects
             // The image is saved in its own RawFormat, so the stored bytes keep the encoding it
             // was loaded with.
             CurrentImage.Save(ms, CurrentImage.RawFormat);
-            byte[] arr = ms.ToArray();
-            return Convert.ToBase64String(arr);
+            return Convert.ToBase64String(ms.ToArray());
         }
 
 
@@ -147,8 +146,7 @@ namespace FreeQuizMaker.Objects
             byte[] arr = Convert.FromBase64String(imageString);
             // The stream is not disposed because Image.FromStream needs it open for the life of
             // the image.
-            Image img = Image.FromStream(new MemoryStream(arr));
-            return img;
+            return Image.FromStream(new MemoryStream(arr));
         }
 
 

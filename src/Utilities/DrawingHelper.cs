@@ -18,16 +18,12 @@ namespace FreeQuizMaker.Utilities
                 using (MemoryStream m = new MemoryStream())
                 {
                     imgOriginal.Save(m, format);
-                    byte[] imageBytes = m.ToArray();
-
-                    string base64String = Convert.ToBase64String(imageBytes);
-                    return base64String;
+                    return Convert.ToBase64String(m.ToArray());
                 }
             }
 
-            catch (Exception ex)
+            catch (Exception)
             {
-                string strError = ex.Message;
                 return "";
             }
         }
@@ -42,8 +38,7 @@ namespace FreeQuizMaker.Utilities
            
             ms.Write(imageBytes, 0, imageBytes.Length);
             // The stream stays open because the returned Image depends on it.
-            Image image = Image.FromStream(ms, true);
-            return image;
+            return Image.FromStream(ms, true);
         }
 
         /// <summary>
@@ -62,8 +57,8 @@ namespace FreeQuizMaker.Utilities
             int d = int_CornerDiameter;
 
             GraphicsPath gpath_Rounded = new GraphicsPath();
-            RectangleF rect_Source = new RectangleF((float)int_BorderX, (float)int_BorderY, (float)int_BorderWidth, (float)int_BorderHeight);
-            RectangleF rect_Arc = new RectangleF(rect_Source.Location, new SizeF((float)d, (float)d));
+            RectangleF rect_Source = new RectangleF(int_BorderX, int_BorderY, int_BorderWidth, int_BorderHeight);
+            RectangleF rect_Arc = new RectangleF(rect_Source.Location, new SizeF(d, d));
 
             gpath_Rounded.AddArc(rect_Arc, 180, 90);
             gpath_Rounded.AddLine(int_BorderX + Convert.ToInt16(d / 2), int_BorderY, int_BorderX + int_BorderWidth - Convert.ToInt16(d / 2), int_BorderY);
@@ -99,8 +94,8 @@ namespace FreeQuizMaker.Utilities
             int d = int_CornerDiameter;
 
             GraphicsPath gpath_Rounded = new GraphicsPath();
-            RectangleF rect_Source = new RectangleF((float)int_BorderX, (float)int_BorderY, (float)int_BorderWidth, (float)int_BorderHeight);
-            RectangleF rect_Arc = new RectangleF(rect_Source.Location, new SizeF((float)d, (float)d));
+            RectangleF rect_Source = new RectangleF(int_BorderX, int_BorderY, int_BorderWidth, int_BorderHeight);
+            RectangleF rect_Arc = new RectangleF(rect_Source.Location, new SizeF(d, d));
 
             gpath_Rounded.AddArc(rect_Arc, 180, 90);
             gpath_Rounded.AddLine(int_BorderX + Convert.ToInt16(d / 2), int_BorderY, int_BorderX + int_BorderWidth - Convert.ToInt16(d / 2), int_BorderY);

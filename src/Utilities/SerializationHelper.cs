@@ -34,9 +34,7 @@ namespace FreeQuizMaker.Utilities
 
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(ObjectType);
 
-             object o = serializer.Deserialize(sr);
-
-            return o;
+            return serializer.Deserialize(sr);
 
         }
 
