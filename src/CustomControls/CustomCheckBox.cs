@@ -112,25 +112,25 @@ namespace FreeQuizMaker.CustomControls
             Rectangle fullRectangle = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             // The left two-fifths holds the circle and the right three-fifths holds the letter. At
             // Width 50 the circle area is 15 wide and the letter area is 25.
-            Rectangle circleRectangle1 = new Rectangle(5, 0, this.Width * 2 / 5 - 5, this.Height);
-            Rectangle circleRectangle2 = new Rectangle(this.Width * 2 / 5, 0, this.Width * 3 / 5 - 5, this.Height);
+            Rectangle circleArea = new Rectangle(5, 0, this.Width * 2 / 5 - 5, this.Height);
+            Rectangle letterArea = new Rectangle(this.Width * 2 / 5, 0, this.Width * 3 / 5 - 5, this.Height);
             Rectangle rectangle;
 
             // The circle's side is the shorter side of its area. At 50x30 it is a 14x14 circle at
             // y 8, centred vertically.
-            if (circleRectangle1.Height > circleRectangle1.Width)
+            if (circleArea.Height > circleArea.Width)
             {
-                rectangle = new Rectangle(circleRectangle1.X,
-                    circleRectangle1.Height / 2 - circleRectangle1.Width / 2,
-                    circleRectangle1.Width - 1,
-                    circleRectangle1.Width - 1);
+                rectangle = new Rectangle(circleArea.X,
+                    circleArea.Height / 2 - circleArea.Width / 2,
+                    circleArea.Width - 1,
+                    circleArea.Width - 1);
             }
             else
             {
-                rectangle = new Rectangle(circleRectangle1.Width / 2 - circleRectangle1.Height / 2,
-                    circleRectangle1.Top,
-                    circleRectangle1.Height - 1,
-                    circleRectangle1.Height - 1);
+                rectangle = new Rectangle(circleArea.Width / 2 - circleArea.Height / 2,
+                    circleArea.Top,
+                    circleArea.Height - 1,
+                    circleArea.Height - 1);
             }
             LinearGradientBrush drBrush;
 
@@ -144,16 +144,16 @@ namespace FreeQuizMaker.CustomControls
             e.Graphics.DrawEllipse(Pens.Black, rectangle);
             drBrush.Dispose();
 
-            rectangle = new Rectangle(circleRectangle2.X, circleRectangle2.Height / 2 - circleRectangle2.Width / 2,
-                circleRectangle2.Width - 1, circleRectangle2.Width - 1);
+            rectangle = new Rectangle(letterArea.X, letterArea.Height / 2 - letterArea.Width / 2,
+                letterArea.Width - 1, letterArea.Width - 1);
             // The letter box is cut to a band as tall as the letter area is wide. The font's pixel
             // height equals that band, so Width 50 gives a 25 px letter.
-            circleRectangle2 = new Rectangle(circleRectangle2.X, rectangle.Top , circleRectangle2.Width, rectangle.Height);
+            letterArea = new Rectangle(letterArea.X, rectangle.Top , letterArea.Width, rectangle.Height);
             string character = GetLetter(intOrder);
             StringFormat stf = new StringFormat();
             stf.Alignment = StringAlignment.Center;
-            Font font = new Font("Arial", circleRectangle2.Height, FontStyle.Bold, GraphicsUnit.Pixel);
-            e.Graphics.DrawString(character, font, Brushes.Black, circleRectangle2, stf);
+            Font font = new Font("Arial", letterArea.Height, FontStyle.Bold, GraphicsUnit.Pixel);
+            e.Graphics.DrawString(character, font, Brushes.Black, letterArea, stf);
             stf.Dispose();
             font.Dispose();
             // The highlight ring covers the whole control. It is a circle of the control's width

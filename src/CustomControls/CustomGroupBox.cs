@@ -42,7 +42,7 @@ namespace FreeQuizMaker.CustomControls
             Rectangle rct_header = new Rectangle (0, 0, Width - 1, 20);
             Font txt_font = new Font ("Microsoft Sans Serif", 12,
                 FontStyle.Bold, GraphicsUnit.Pixel);
-            LinearGradientBrush gbroundRect = new LinearGradientBrush(rct_header,
+            LinearGradientBrush brs_Header = new LinearGradientBrush(rct_header,
                 Color.SteelBlue, Color.Black, 90);
             // Clipping to the rounded path rounds the top corners of the square header.
             e.Graphics.SetClip(path);
@@ -50,7 +50,7 @@ namespace FreeQuizMaker.CustomControls
             // A 100-alpha white wash over the light steel blue lightens the body.
             using (SolidBrush brsWash = new SolidBrush(Color.FromArgb (100, 255, 255, 255)))
                 e.Graphics.FillPath(brsWash, path);
-            e.Graphics.FillRectangle (gbroundRect, rct_header);
+            e.Graphics.FillRectangle (brs_Header, rct_header);
             e.Graphics.DrawString (str_Text, txt_font, Brushes.White, new Point (4, 2));
             // The clip is reset before the border is drawn so the outline is not cut off at the
             // edges.
@@ -58,7 +58,7 @@ namespace FreeQuizMaker.CustomControls
             e.Graphics.DrawPath(Pens.SteelBlue, path);
             path.Dispose();
             txt_font.Dispose();
-            gbroundRect.Dispose();
+            brs_Header.Dispose();
         }
     }
 }

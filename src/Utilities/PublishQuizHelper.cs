@@ -78,15 +78,15 @@ namespace FreeQuizMaker.Utilities
                     foreach (string strAnswerText in objQ.Answers)
                     {
 
-                        string strChecked = "0";
+                        string strCorrect = "0";
                         // Answer i (0-based) is correct when i+1 is in CorrectAnswers. Example:
                         // answers [A,B,C] with CorrectAnswers [2] marks B with correct=1.
                         if (objQ.CorrectAnswers.Contains(i + 1))
-                            strChecked = "1";
+                            strCorrect = "1";
                         // The shared name rb{n} groups a question's radios so only one can be
                         // checked. Ids like Q2A0 (third question, first answer) are unique across
                         // the page.
-                        strQuestion.AppendLine("<span><input value=\"" + (i+1).ToString() + "\" correct=" + strChecked + " id=\"Q" + intQuestions + "A" + i + "\" name=\"rb" + intQuestions + "\" type=\"radio\" ></input> " + WebUtility.HtmlEncode(strAnswerText) + "</span><br />");
+                        strQuestion.AppendLine("<span><input value=\"" + (i+1).ToString() + "\" correct=" + strCorrect + " id=\"Q" + intQuestions + "A" + i + "\" name=\"rb" + intQuestions + "\" type=\"radio\" ></input> " + WebUtility.HtmlEncode(strAnswerText) + "</span><br />");
                         i++;
                     }
                 }
@@ -94,12 +94,12 @@ namespace FreeQuizMaker.Utilities
                 {
                     foreach (string strAnswerText in objQ.Answers)
                     {
-                        string strChecked = "0";
+                        string strCorrect = "0";
                         if (objQ.CorrectAnswers.Contains(i + 1))
-                            strChecked = "1";
+                            strCorrect = "1";
                         // Checkboxes have no shared name, so any combination can be checked, and
                         // all must match to score correct.
-                        strQuestion.AppendLine("<span><input correct=" + strChecked + " id=\"Q" + intQuestions + "A" + i + "\" type=\"checkbox\" text=\"test\"></input> " + WebUtility.HtmlEncode(strAnswerText) + "</span><br />");
+                        strQuestion.AppendLine("<span><input correct=" + strCorrect + " id=\"Q" + intQuestions + "A" + i + "\" type=\"checkbox\" text=\"test\"></input> " + WebUtility.HtmlEncode(strAnswerText) + "</span><br />");
                         i++;
                     }
 
